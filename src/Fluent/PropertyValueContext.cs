@@ -60,8 +60,8 @@ internal sealed class PropertyValueContext<T> : IPropertyValueEvaluationContext<
     /// <para>A service object of type <paramref name="serviceType"/>. -or- null if
     /// there is no service object of type <paramref name="serviceType"/>.</para>
     /// </returns>
-    public object TryGetService(Type serviceType)
-        => this.context.TryGetService(serviceType);
+    public object GetService(Type serviceType)
+        => this.context.GetService(serviceType);
 
     #endregion
 

@@ -75,7 +75,7 @@ namespace FendaVia.Em2s.ServiceModel.Publication.Fluent {
         }
         
         /// <summary>
-        ///   Recherche une chaîne localisée semblable à Endpoint "{0}" is associated to a type without any type description. Missing call to "with{2}" method on type "{1}"..
+        ///   Recherche une chaîne localisée semblable à Endpoint "{0}" is associated to a type without any type description. Missing call to "TypeFrom" method on type "{1}"..
         /// </summary>
         internal static string EndpointTypeHaveNoTypeDescription {
             get {

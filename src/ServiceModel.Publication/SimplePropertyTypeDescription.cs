@@ -2,7 +2,7 @@ using Newtonsoft.Json.Linq;
 
 namespace FendaVia.Em2s.ServiceModel.Publication
 {
-    public sealed class SimplePropertyTypeDescription : PropertyTypeDescription
+    public sealed partial class SimplePropertyTypeDescription : PropertyTypeDescription
     {
         private readonly IPropertyValue<object> value;
         private readonly TypeDescriptionBase returnType;

@@ -20,8 +20,8 @@ internal sealed class PublicationWebServiceBuilderContext : IPublicationWebServi
 
     public WebServiceDescriptionBuilder WebService { get; }
 
-    public object? TryGetService(Type serviceType)
+    public object? GetService(Type serviceType)
     {
-        return serviceProvider.TryGetService(serviceType);
+        return serviceProvider.GetService(serviceType);
     }
 }

@@ -5,8 +5,6 @@ using NJsonSchema;
 using NJsonSchema.Generation;
 using NSwag;
 using NSwag.Generation;
-using FendaVia.Em2s.Hierarchy;
-using FendaVia.Em2s.Publication;
 
 namespace FendaVia.Em2s.ServiceModel.Publication.Swagger
 {
