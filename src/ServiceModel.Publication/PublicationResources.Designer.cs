@@ -127,5 +127,23 @@ namespace FendaVia.Em2s.ServiceModel.Publication {
                 return ResourceManager.GetString("ResponseFormatAlreadyRegistered", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The response format "{0}" is not supported..
+        /// </summary>
+        internal static string NotSupportedResponseFormat {
+            get {
+                return ResourceManager.GetString("NotSupportedResponseFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The URI "{0}" matches no published endpoint..
+        /// </summary>
+        internal static string UriNotMatch {
+            get {
+                return ResourceManager.GetString("UriNotMatch", resourceCulture);
+            }
+        }
     }
 }

@@ -43,7 +43,7 @@ namespace FendaVia.Em2s.ServiceModel.Publication
             ValidationHelper.IsNotNull(token, "token");
             ValidationHelper.IsNotNull(output, "output");
 
-            using (var writer = new StreamWriter(output, Encoding.UTF8, 1024, true))
+            using (var writer = new StreamWriter(output, new UTF8Encoding(false), 1024, true))
             {
                 serializer.Serialize(writer, token);
             }
