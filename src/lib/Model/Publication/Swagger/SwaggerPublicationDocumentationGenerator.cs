@@ -231,7 +231,7 @@ namespace FendaVia.Em2s.ServiceModel.Publication.Swagger
                       {
                          Name = parameter.Name,
                          Description = (string) parameter.Description,
-                         IsRequired = true,
+                         IsRequired = parameter.IsRequired,
                          Kind = OpenApiParameterKind.Query
                       };
 
@@ -373,6 +373,8 @@ namespace FendaVia.Em2s.ServiceModel.Publication.Swagger
 
             if ( collection.ElementType.IsAnonymous )
                result.Item = CreateJsonSchemaFromAnonymousType( collection.ElementType );
+            else if ( collection.ElementType.IsPrimitive )
+               result.Item = TypeDescriptionBaseConverter.Convert( collection.ElementType, null, allTypes );
             else
                result.Item = new JsonSchema { Reference = GetJsonSchemaReference( collection.ElementType, allTypes ) };
 
