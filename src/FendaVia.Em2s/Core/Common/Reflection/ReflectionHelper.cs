@@ -36,27 +36,21 @@ internal static class ReflectionHelper
     }
 
     /// <summary>
-    /// Gets the generic arguments with which <paramref name="type"/> implements or derives from
+    /// Gets the generic arguments with which <paramref name="type"/> is or implements the generic interface
     /// <paramref name="genericTypeDefinition"/>.
     /// </summary>
     /// <exception cref="ArgumentNullException">
     /// <paramref name="type"/> or <paramref name="genericTypeDefinition"/> is <c>null</c>.
     /// </exception>
     /// <exception cref="ArgumentException">
-    /// <paramref name="type"/> neither implements nor derives from <paramref name="genericTypeDefinition"/>.
+    /// <paramref name="type"/> neither is nor implements <paramref name="genericTypeDefinition"/>.
     /// </exception>
     public static Type[] GetGenericArgumentsOfType(Type type, Type genericTypeDefinition)
     {
         ValidationHelper.IsNotNull(type, nameof(type));
         ValidationHelper.IsNotNull(genericTypeDefinition, nameof(genericTypeDefinition));
 
-        for (Type? current = type; current is not null; current = current.BaseType)
-        {
-            if (current.IsGenericType && current.GetGenericTypeDefinition() == genericTypeDefinition)
-                return current.GetGenericArguments();
-        }
-
-        var implemented = type.GetInterfaces()
+        var implemented = type.GetInterfaces().Prepend(type)
             .FirstOrDefault(itf => itf.IsGenericType && itf.GetGenericTypeDefinition() == genericTypeDefinition);
 
         return implemented?.GetGenericArguments()
