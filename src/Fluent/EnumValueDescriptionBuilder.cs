@@ -27,6 +27,7 @@ public sealed class EnumValueDescriptionBuilder<T>
         ValidationHelper.IsNotNullOrWhiteSpace(name, nameof(name));
         this.name = name;
         this.options = new EnumValueOptions();
+        this.condition = value => true;
     }
 
     #endregion

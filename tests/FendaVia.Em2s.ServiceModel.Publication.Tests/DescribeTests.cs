@@ -41,6 +41,10 @@ public class DescribeTests
                 }
                 """),
             projected), projected.ToString());
+
+        var unconditioned = Build(w => w.TypeFrom<Supplier>("Supplier").Property("color").BindTo(s => s.Name)
+            .ReturnsEnum(color => color.Enum("Red")));
+        Assert.Equal("Red", (string) unconditioned.Types.Single().Project(CatalogConfigurator.Suppliers[0], context)["color"]);
     }
 
     [Fact]
