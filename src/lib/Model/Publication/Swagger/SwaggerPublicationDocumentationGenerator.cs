@@ -311,7 +311,7 @@ namespace FendaVia.Em2s.ServiceModel.Publication.Swagger
          public SwaggerType( TypeDescription type )
          {
             ValidationHelper.IsNotNull( type, "type" );
-            System.Diagnostics.Contracts.ContractReboot.Requires( !type.IsAnonymous, null );
+            System.Diagnostics.Contracts.Contract.Requires( !type.IsAnonymous, null );
 
             name = type.Name;
             this.type = new JsonSchema
