@@ -107,16 +107,7 @@ public sealed class EnumValueDescriptionBuilder<T>
         #region IEnumValueCondition Members
 
         public bool IsTrue(object @object, IPublicationRequestContext context)
-        {
-            if (this.condition((T)@object))
-            {
-                return true;
-            }
-            else
-            {
-                return false;
-            }
-        }
+            => this.condition((T)@object);
 
         #endregion
 

@@ -118,8 +118,7 @@ public sealed class SimplePropertyTypeDescriptionBuilder<TResult> : IPropertyTyp
             ValidationHelper.IsNotNull(@object, nameof(@object));
             ValidationHelper.IsNotNull(context, nameof(context));
 
-            var value = expression(new PropertyValueContext<T>((T) @object, context));
-            return value!;
+            return expression(new PropertyValueContext<T>((T) @object, context))!;
         }
     }
 }
